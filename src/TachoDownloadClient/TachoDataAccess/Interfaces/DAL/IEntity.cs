@@ -1,0 +1,7 @@
+namespace TachoDataAccess.DAL
+{
+    public interface IEntity
+    {
+        int Id { get; set; }
+    }
+}
