@@ -15,7 +15,7 @@ namespace TachoDataAccess.DAL
 			List<T> list = new List<T>();
 			foreach (IEnumerable<int> item in enumerable)
 			{
-				list.AddRange((await base.Connection.Query<T>(string.Format("select * from [{0}] where [{1}] in ({2})", "RenmemexDataFileHistory", "No", string.Join(", ", item.Select(x => x.ToString()).ToArray())))).ToList());
+				list.AddRange((await base.Connection.QueryAsync<T>(string.Format("select * from [{0}] where [{1}] in ({2})", "RenmemexDataFileHistory", "FileId", string.Join(", ", item.Select(x => x.ToString()).ToArray())))).ToList());
 			}
 			return list;
 		}

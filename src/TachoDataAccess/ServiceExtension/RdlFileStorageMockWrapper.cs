@@ -29,7 +29,7 @@ namespace TachoDataAccess.ServiceExtension
 			_logger.LogDebug(string.Format("Endpoint: {0}", _client.Endpoint.Address.Uri));
 			_session = session;
 
-			_message = "<cipher-passphrase>";
+			_message = "PLACEHOLDER_CIPHER_PASSPHRASE";
 		}
 
 		public void Dispose()

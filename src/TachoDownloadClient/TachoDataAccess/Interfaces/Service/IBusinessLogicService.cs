@@ -19,7 +19,7 @@ namespace TachoDataAccess.Service
 
         #region Data manipulate
 
-        Task<List<Models.RenmemexDataFile>> GetFilesByDatesAsync(DateTime? startDate, DateTime? endDate);
+        Task<List<Models.RenmemexDataFile>> GetFilesByDatesAsync(DateTime? startDate = null, DateTime? endDate = null);
         Task<List<Models.RenmemexDataFile>> GetNewFilesAsync();
         Task<List<Models.RenmemexDataFileHistory>> GetFilesHistoryAsync();
         Task<List<Models.RenmemexDataFile>> DownloadFilesAsync(Models.UserState state, string downloadPath,
