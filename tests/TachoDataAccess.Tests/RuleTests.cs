@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading.Tasks;
+using Microsoft.Practices.Unity;
+using TachoDataAccess.Classes;
+using TachoDataAccess.DAL;
+using TachoDataAccess.Logging;
+using TachoDataAccess.Models;
+using TachoDataAccess.Utils;
+using Xunit;
+
+namespace TachoDataAccess.Tests
+{
+    /// <summary>
+    /// The rules that the jobs rest on.
+    /// </summary>
+    public class RuleTests
+    {
+        [Fact]
+        public async Task FindByFileIds_FindsIdsBeyondTheFirstChunk()
+        {
+            using (new TestEnvironment())
+            {
+                var repository = new FileRepository<RenmemexDataFileHistory>();
+                var rows = Enumerable.Range(1, io.i + 10).Select(id => new RenmemexDataFileHistory { FileId = id * 3, FileName = "f" + id }).ToList();
+                await repository.AddAllAsync(rows);
+
+                var found = await repository.FindByFileIdsAsync(rows.Select(r => r.FileId).Concat(new[] { 1, 2 }).ToList());
+
+                Assert.Equal(rows.Select(r => r.FileId), found.Select(f => f.FileId).OrderBy(id => id));
+            }
+        }
+
+        [Fact]
+        public void StringCipher_RoundTripsAndRefusesAWrongPassphrase()
+        {
+            string cipher = StringCipher.Encrypt("secret", "passphrase");
+
+            Assert.NotEqual(cipher, StringCipher.Encrypt("secret", "passphrase"));
+            Assert.Equal("secret", StringCipher.Decrypt(cipher, "passphrase"));
+            Assert.ThrowsAny<CryptographicException>(() => StringCipher.Decrypt(cipher, "other"));
+        }
+
+        public interface IFaulting
+        {
+            Task<int> FailAsync(string message);
+        }
+
+        public class Faulting : IFaulting
+        {
+            public async Task<int> FailAsync(string message)
+            {
+                await Task.Yield();
+                throw new InvalidOperationException(message);
+            }
+        }
+
+        [Fact]
+        public async Task InterceptedCall_WhoseTaskFaults_IsLoggedAndRethrown()
+        {
+            using (var env = new TestEnvironment())
+            {
+                env.Container.RegisterType<IFaulting, Faulting>(new ContainerControlledLifetimeManager(), SmartInspectFacade.GetInterfaceInterceptors());
+                string message = "fault " + Guid.NewGuid();
+
+                var ex = await Assert.ThrowsAsync<InvalidOperationException>(() => env.Container.Resolve<IFaulting>().FailAsync(message));
+
+                Assert.Equal(message, ex.Message);
+                string log = TestEnvironment.ReadLog(Path.Combine(TestEnvironment.OutputFolder, "TachoDataAccess.log"));
+                Assert.Contains(typeof(IFaulting).FullName + ".FailAsync", log);
+                Assert.Contains(message, log);
+            }
+        }
+    }
+}
