@@ -48,6 +48,11 @@ namespace GalaSoft.MvvmLight.Command
         {
             Command.Execute(parameter);
         }
+
+        public void RaiseCanExecuteChanged()
+        {
+            Command.NotifyCanExecuteChanged();
+        }
     }
 
     public class RelayCommand : ToolkitCommand
@@ -57,11 +62,6 @@ namespace GalaSoft.MvvmLight.Command
                 ? new CommunityToolkit.Mvvm.Input.RelayCommand(execute)
                 : new CommunityToolkit.Mvvm.Input.RelayCommand(execute, canExecute))
         {
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            Command.NotifyCanExecuteChanged();
         }
     }
 
