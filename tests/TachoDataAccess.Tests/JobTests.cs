@@ -12,6 +12,7 @@ using TachoDataAccess.DAL;
 using TachoDataAccess.Enums;
 using TachoDataAccess.Messages;
 using TachoDataAccess.Models;
+using TachoDataAccess.Properties;
 using TachoDataAccess.ServiceExtension;
 using TachoDataAccess.ViewModel;
 using Xunit;
@@ -110,6 +111,24 @@ namespace TachoDataAccess.Tests
                 Assert.Equal(new[] { "C_load_1.ddd", "C_load_2.ddd" }, env.Main.Files.Select(f => f.FileName).OrderBy(n => n));
                 Assert.All(env.Main.Files, f => Assert.True(f.IsNew && f.FileId != 0));
                 Assert.NotNull(env.Main.UpdateDateUtc);
+            }
+        }
+
+        [Fact]
+        public async Task DownloadWindowLoad_WithABadDownloadPath_TurnsAutoDownloadOff()
+        {
+            using (var env = new TestEnvironment())
+            {
+                await env.LogInAsync("driver");
+                await env.Service.SaveUserState(new UserState { UserName = "driver", AutoDownload = true });
+                Settings.Default["DownloadFolder"] = "bad\0path";
+
+                await RunAsync(env.Main.LoadWindowCommand);
+
+                Assert.False(env.Main.IsDownloadPathValid);
+                Assert.False(env.Main.UserState.AutoDownload);
+                Assert.False((await env.Service.GetUserState()).AutoDownload);
+                Assert.False(env.Main.DownloadCommand.CanExecute(null));
             }
         }
 
