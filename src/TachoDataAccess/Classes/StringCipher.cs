@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -37,9 +36,6 @@ namespace TachoDataAccess.Classes
 		public static string Decrypt(string cipherText, string passPhrase)
 		{
 			byte[] all = Convert.FromBase64String(cipherText);
-			if (all.Length < SaltSize + IvSize + MacSize)
-				throw new CryptographicException("The cipher text is too short.");
-
 			byte[] data = all.Take(all.Length - MacSize).ToArray();
 			using (Aes aes = CreateAes(passPhrase, data.Take(SaltSize).ToArray(), out byte[] macKey))
 			{
