@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Data;
 using GalaSoft.MvvmLight.Messaging;
 using TachoDataAccess.Enums;
 using TachoDataAccess.Messages;
@@ -14,6 +15,8 @@ namespace TachoDataAccess
 		public App()
 		{
 			Messenger.Default.Register<NavigationMessage>(this, Navigate);
+			// MainViewModel changes its bound collections on worker threads; let WPF take those changes.
+			BindingOperations.CollectionRegistering += (sender, e) => BindingOperations.EnableCollectionSynchronization(e.Collection, e.Collection);
 		}
 
 		private void Navigate(NavigationMessage message)
