@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
 using TachoDataAccess.ViewModel;
 
 namespace TachoDataAccess.View
@@ -24,12 +23,6 @@ namespace TachoDataAccess.View
 		private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
 		{
 			ViewModel.Password = PasswordBox.Password;
-			ViewModel.LoginCommand.RaiseCanExecuteChanged();
-		}
-
-		private void UserName_TextChanged(object sender, TextChangedEventArgs e)
-		{
-			ViewModel.LoginCommand.RaiseCanExecuteChanged();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for MVVM Light (GalaSoft.MvvmLight, MvvmLightLibs), which no package registry serves here.
-// Only the members that the program calls; the work is handed on to CommunityToolkit.Mvvm.
+// Only the members that the program calls; the work is handed on to CommunityToolkit.Mvvm. The relay commands are
+// also requeried whenever WPF's CommandManager suggests it: MainViewModel never raises CanExecuteChanged itself.
 using System;
 using System.Linq.Expressions;
 using System.Windows.Input;
@@ -35,8 +36,8 @@ namespace GalaSoft.MvvmLight.Command
 
         public event EventHandler CanExecuteChanged
         {
-            add { Command.CanExecuteChanged += value; }
-            remove { Command.CanExecuteChanged -= value; }
+            add { Command.CanExecuteChanged += value; CommandManager.RequerySuggested += value; }
+            remove { Command.CanExecuteChanged -= value; CommandManager.RequerySuggested -= value; }
         }
 
         public bool CanExecute(object parameter)
