@@ -358,19 +358,26 @@ namespace TachoDataAccess.Service
                                 break;
                         }
 
-                        if (fileList != null && fileList.Status == OperationStatus.Ok)
+                        try
                         {
-                            SaveFile(downloadPath, fileList.Files.FirstOrDefault());
+                            if (fileList != null && fileList.Status == OperationStatus.Ok)
+                            {
+                                SaveFile(downloadPath, fileList.Files.FirstOrDefault());
 
-                            item.DownloadDateUtc = date;
-                            item.IsNew = false; //clearing the IsNew attribute as file has already been downloaded.
-                            result.Add(item);
+                                item.DownloadDateUtc = date;
+                                item.IsNew = false; //clearing the IsNew attribute as file has already been downloaded.
+                                result.Add(item);
 
-                            _monitor.LogDownload(item); //save data to download monitoring
-                    }
-                        else
+                                _monitor.LogDownload(item); //save data to download monitoring
+                            }
+                            else
+                            {
+                                _logger.LogError(string.Format("File downloading has failed. {0} - {1}", item.FileId, item.FileName));
+                            }
+                        }
+                        catch (Exception exc)
                         {
-                            _logger.LogError(string.Format("File downloading has failed. {0} - {1}", item.FileId, item.FileName));
+                            _logger.LogException(string.Format("File downloading has failed. {0} - {1}", item.FileId, item.FileName), exc);
                         }
                         fileCount++;
                     }

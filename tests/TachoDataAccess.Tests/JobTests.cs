@@ -178,11 +178,14 @@ namespace TachoDataAccess.Tests
                 env.AddFile(ClientType.Customer, "C_download_a.ddd", January);
                 env.AddFile(ClientType.Customer, "C_download_b.ddd", January);
                 env.AddFile(ClientType.Customer, "C_download_c.ddd", January);
+                env.AddFile(ClientType.Customer, "C_download_d.ddd", January);
                 await env.OpenMainAsync();
                 MainViewModel main = env.Main;
                 var progress = new List<int>();
                 var recipient = new object();
                 Messenger.Default.Register<DownloadProgress>(recipient, p => progress.Add(p.Current));
+                // A folder of its name stands in the download folder: that file alone can't be written.
+                Directory.CreateDirectory(Path.Combine(main.DownloadPath, "C_download_d.ddd"));
 
                 foreach (var file in main.Files.Where(f => f.FileName != "C_download_c.ddd"))
                     file.IsSelected = true;
@@ -190,8 +193,8 @@ namespace TachoDataAccess.Tests
 
                 Assert.Equal(new[] { "C_download_a.ddd", "C_download_b.ddd" }, env.DownloadedFiles());
                 Assert.Equal("content of C_download_a.ddd", File.ReadAllText(Path.Combine(main.DownloadPath, "C_download_a.ddd")));
-                Assert.Equal(new[] { 1, 2 }, progress);
-                Assert.Equal("C_download_c.ddd", Assert.Single(main.Files).FileName);
+                Assert.Equal(new[] { 1, 2, 3 }, progress);
+                Assert.Equal(new[] { "C_download_c.ddd", "C_download_d.ddd" }, main.Files.Select(f => f.FileName).OrderBy(n => n));
                 Assert.Null(main.DownloadProgress);
                 Assert.False(main.IsDownload);
 
@@ -252,6 +255,12 @@ namespace TachoDataAccess.Tests
                 Assert.True(env.Main.IsAll);
                 Assert.Equal(new[] { "C_auto_1.ddd", "C_auto_2.ddd", "C_auto_3.ddd" }, env.DownloadedFiles());
                 Assert.All(env.Main.Files, f => Assert.NotNull(f.DownloadDateUtc));
+
+                // The service unreachable: refreshing keeps the list.
+                env.Server.Dispose();
+                await RunAsync(env.Main.LoadRemoteFilesCommand);
+                Assert.Equal(3, env.Main.Files.Count);
+                Assert.False(env.Main.IsBusy);
             }
         }
 

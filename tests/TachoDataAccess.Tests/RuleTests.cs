@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.Unity;
 using TachoDataAccess.Classes;
 using TachoDataAccess.DAL;
 using TachoDataAccess.Logging;
 using TachoDataAccess.Models;
+using TachoDataAccess.MVVMLight;
 using TachoDataAccess.Utils;
 using Xunit;
 
@@ -31,6 +34,60 @@ namespace TachoDataAccess.Tests
 
                 Assert.Equal(rows.Select(r => r.FileId), found.Select(f => f.FileId).OrderBy(id => id));
             }
+        }
+
+        [Fact]
+        public async Task FindByValue_MatchesANullablePropertyAndNull()
+        {
+            using (new TestEnvironment())
+            {
+                var repository = new FileRepository<RenmemexDataFileHistory>();
+                var date = new DateTime(2020, 1, 10, 12, 0, 0, DateTimeKind.Utc);
+                await repository.AddAllAsync(new List<RenmemexDataFileHistory>
+                {
+                    new RenmemexDataFileHistory { FileId = 1, FileName = "new" },
+                    new RenmemexDataFileHistory { FileId = 2, FileName = "downloaded", DownloadDateUtc = date }
+                });
+
+                Assert.Equal(1, Assert.Single(await repository.FindByValueAsync("DownloadDateUtc", null)).FileId);
+                Assert.Equal(2, Assert.Single(await repository.FindByValueAsync("DownloadDateUtc", date)).FileId);
+            }
+        }
+
+        /// <summary>Runs what is posted to it at once, and keeps the exception that it throws.</summary>
+        private class RecordingContext : SynchronizationContext
+        {
+            public Exception Raised { get; private set; }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception ex)
+                {
+                    Raised = ex;
+                }
+            }
+        }
+
+        [Fact]
+        public void AsyncRelayCommand_Executed_RaisesTheFailureOfItsTask()
+        {
+            var context = new RecordingContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                new AsyncRelayCommand(() => Task.FromException(new InvalidOperationException("failed"))).Execute(null);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.Equal("failed", Assert.IsType<InvalidOperationException>(context.Raised).Message);
         }
 
         [Fact]

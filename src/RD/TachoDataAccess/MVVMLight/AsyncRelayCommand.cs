@@ -8,9 +8,9 @@ namespace TachoDataAccess.MVVMLight {
     private readonly Func<Task> _asyncExecute;
     private readonly Action _execute;
 
-    public AsyncRelayCommand(Func<Task> asyncExecute) : this(asyncExecute, () => asyncExecute(), null) { }
+    public AsyncRelayCommand(Func<Task> asyncExecute) : this(asyncExecute, async () => await asyncExecute(), null) { }
 
-    public AsyncRelayCommand(Func<Task> asyncExecute, Func<bool> canExecute) : this(asyncExecute, () => asyncExecute(), canExecute) { }
+    public AsyncRelayCommand(Func<Task> asyncExecute, Func<bool> canExecute) : this(asyncExecute, async () => await asyncExecute(), canExecute) { }
 
     private AsyncRelayCommand(Func<Task> asyncExecute, Action execute, Func<bool>  canExecute)
       : base(execute, canExecute) {

@@ -283,7 +283,7 @@ namespace TachoDataAccess.ViewModel
 
         if (all != null)
         {
-          var newFiles = await _service.GetNewFilesAsync();
+          var newFiles = await _service.GetNewFilesAsync() ?? new List<RenmemexDataFile>();
           var newFilesIds = newFiles.Select(f => f.FileId);
 
           var allfiles = all.Where(f => !(newFilesIds.Any(id => id == f.FileId))).ToList();

@@ -71,7 +71,7 @@ namespace TachoDataAccess.DAL
         {
             var param = Expression.Parameter(typeof(T), "x");
             var prop = Expression.Property(param, property);
-            var val = Expression.Constant(value);
+            var val = Expression.Constant(value, prop.Type);
             var exp = Expression.Lambda<Func<T, bool>>(Expression.Equal(prop, val), param);
 
             return (await _conn.Table<T>().Where(exp).ToListAsync());
