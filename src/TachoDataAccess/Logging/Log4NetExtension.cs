@@ -14,7 +14,7 @@ namespace TachoDataAccess.Logging
             string messageLog = "";
             if (!string.IsNullOrEmpty(fileName))
             {
-                DateTime _date = DateTime.Now;
+                DateTime _date = DateTime.UtcNow;
                 if (date != null)
                 {
                     _date = date.Value;

@@ -218,7 +218,8 @@ namespace TachoDataAccess.ViewModel
 
     private void dispatcherTimer_Tick(object sender, EventArgs e)
     {
-      Task.Factory.StartNew(UpdateAndDownload);
+      if (!IsDownload)
+        Task.Factory.StartNew(UpdateAndDownload).Unwrap().ContinueWith(t => _logger.LogException(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
     }
 
     private async Task UpdateAndDownload()
@@ -229,12 +230,18 @@ namespace TachoDataAccess.ViewModel
     private async Task UpdateAndDownload(bool isInitial)
     {
       _dispatcherTimer.Stop();
-      IsBusy = true;
-      await UpdateFiles(isInitial);
-      IsBusy = false;
+      try
+      {
+        IsBusy = true;
+        await UpdateFiles(isInitial);
+        IsBusy = false;
 
-      await DownloadFiles();
-      _dispatcherTimer.Start();
+        await DownloadFiles();
+      }
+      finally
+      {
+        _dispatcherTimer.Start();
+      }
     }
 
 
