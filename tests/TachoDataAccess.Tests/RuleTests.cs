@@ -27,7 +27,7 @@ namespace TachoDataAccess.Tests
             using (new TestEnvironment())
             {
                 var repository = new FileRepository<RenmemexDataFileHistory>();
-                var rows = Enumerable.Range(1, io.i + 10).Select(id => new RenmemexDataFileHistory { FileId = id * 3, FileName = "f" + id }).ToList();
+                var rows = Enumerable.Range(1, IdChunk.Size + 10).Select(id => new RenmemexDataFileHistory { FileId = id * 3, FileName = "f" + id }).ToList();
                 await repository.AddAllAsync(rows);
 
                 var found = await repository.FindByFileIdsAsync(rows.Select(r => r.FileId).Concat(new[] { 1, 2 }).ToList());

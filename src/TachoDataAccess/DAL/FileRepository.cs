@@ -11,7 +11,7 @@ namespace TachoDataAccess.DAL
 	{
 		public async Task<List<T>> FindByFileIdsAsync(List<int> ids)
 		{
-			IEnumerable<IEnumerable<int>> enumerable = ids.Split(io.i);
+			IEnumerable<IEnumerable<int>> enumerable = ids.Split(IdChunk.Size);
 			List<T> list = new List<T>();
 			foreach (IEnumerable<int> item in enumerable)
 			{

@@ -17,7 +17,7 @@ namespace TachoDataAccess.ServiceExtension
 		private readonly RdlFileStorageMockSoapClient _client;
 		private readonly UserSession _session;
 		private readonly ILogger _logger;
-		private readonly string _message ;
+		private readonly string _passphrase;
 
 		public RdlFileStorageMockWrapper(UserSession session, BasicHttpBinding binding, EndpointAddress address, ILogger logger)
 		{
@@ -29,7 +29,7 @@ namespace TachoDataAccess.ServiceExtension
 			_logger.LogDebug(string.Format("Endpoint: {0}", _client.Endpoint.Address.Uri));
 			_session = session;
 
-			_message = "PLACEHOLDER_CIPHER_PASSPHRASE";
+			_passphrase = "PLACEHOLDER_CIPHER_PASSPHRASE";
 		}
 
 		public void Dispose()
@@ -53,7 +53,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFiles(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFiles(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -75,7 +75,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFilesPA(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFilesPA(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -97,7 +97,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFilesPR(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFilesPR(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -121,7 +121,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFiles(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFiles(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -145,7 +145,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFilesPA(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFilesPA(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -169,7 +169,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFilesPR(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFilesPR(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -191,7 +191,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeaders(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeaders(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -213,7 +213,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeadersPA(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeadersPA(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -235,7 +235,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeadersPR(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetNewFileHeadersPR(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{
@@ -260,7 +260,7 @@ namespace TachoDataAccess.ServiceExtension
 				try
 				{
 					_logger.LogDebug(string.Format("GetFileHeadersAsync. from: {0} to: {1}", aFrom, aTo));
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeaders(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeaders(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -286,7 +286,7 @@ namespace TachoDataAccess.ServiceExtension
 				try
 				{
 					_logger.LogDebug(string.Format("GetFileHeadersPAAsync. from: {0} to: {1}", aFrom, aTo));
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeadersPA(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeadersPA(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -311,7 +311,7 @@ namespace TachoDataAccess.ServiceExtension
 				try
 				{
 					_logger.LogDebug(string.Format("GetFileHeadersPRAsync. from: {0} to: {1}", aFrom, aTo));
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeadersPR(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFrom, aTo));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.GetFileHeadersPR(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFrom, aTo));
 				}
 				catch (Exception e)
 				{
@@ -334,7 +334,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFileID));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFileID));
 				}
 				catch (Exception e)
 				{
@@ -357,7 +357,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID_PA(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFileID));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID_PA(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFileID));
 				}
 				catch (Exception e)
 				{
@@ -380,7 +380,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID_PR(_session.UserName, StringCipher.Decrypt(_session.Password, _message), aFileID));
+					Ret = Mapper.Map<FileListResponse, FileList>(_client.LoadFileByID_PR(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase), aFileID));
 				}
 				catch (Exception e)
 				{

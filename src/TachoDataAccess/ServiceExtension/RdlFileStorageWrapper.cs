@@ -17,7 +17,7 @@ namespace TachoDataAccess.ServiceExtension
 		private readonly RdlFileStorageSoapClient _client;
 		private readonly UserSession _session;
 		private readonly ILogger _logger;
-		private readonly string _message;
+		private readonly string _passphrase;
 
 		public RdlFileStorageWrapper(UserSession session, BasicHttpBinding binding, EndpointAddress address, ILogger logger)
 		{
@@ -29,7 +29,7 @@ namespace TachoDataAccess.ServiceExtension
 			_logger.LogDebug(string.Format("Endpoint: {0}", _client.Endpoint.Address.Uri));
 			_session = session;
 
-			_message = "PLACEHOLDER_CIPHER_PASSPHRASE";
+			_passphrase = "PLACEHOLDER_CIPHER_PASSPHRASE";
 		}
 
 		public void Dispose()
@@ -130,7 +130,7 @@ namespace TachoDataAccess.ServiceExtension
 
 				try
 				{
-					Ret = Mapper.Map<FileListResponse, FileList>(call(_session.UserName, StringCipher.Decrypt(_session.Password, _message)));
+					Ret = Mapper.Map<FileListResponse, FileList>(call(_session.UserName, StringCipher.Decrypt(_session.Password, _passphrase)));
 				}
 				catch (Exception e)
 				{

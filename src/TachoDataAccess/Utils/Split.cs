@@ -6,9 +6,9 @@ namespace TachoDataAccess.Utils
 	/// <summary>
 	/// Chunk size of the id lists that are sent to the database in one <c>in (...)</c> clause.
 	/// </summary>
-	public static class io
+	public static class IdChunk
 	{
-		public const int i = 500;
+		public const int Size = 500;
 	}
 
 	public static class EnumerableExtensions

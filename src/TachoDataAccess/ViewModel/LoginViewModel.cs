@@ -25,7 +25,7 @@ namespace TachoDataAccess.ViewModel
         #region Members
         private readonly IBusinessLogicService _service;
         private readonly ILogger _logger;
-        private readonly string _message;
+        private readonly string _passphrase;
         private UserSession _userSession;
         private string _password;
         private bool _isPasswordPreset;
@@ -102,7 +102,7 @@ namespace TachoDataAccess.ViewModel
             UserSession = session;
             _service = businessService;
             _logger = logger;
-            _message = "PLACEHOLDER_CIPHER_PASSPHRASE";
+            _passphrase = "PLACEHOLDER_CIPHER_PASSPHRASE";
 
             this.LoginCommand = new AsyncRelayCommand(Login,
                 () => !string.IsNullOrEmpty(UserSession.UserName) &&
@@ -141,7 +141,7 @@ namespace TachoDataAccess.ViewModel
 
             if (!string.IsNullOrEmpty(Password))
             {
-                UserSession.Password = StringCipher.Encrypt(Password, _message);
+                UserSession.Password = StringCipher.Encrypt(Password, _passphrase);
                 Password = null;
             }
 
