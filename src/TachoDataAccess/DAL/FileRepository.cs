@@ -7,13 +7,12 @@ using TachoDataAccess.Utils;
 
 namespace TachoDataAccess.DAL
 {
-	public class FileRepository<T> : Repository<T>, IFileRepository<T>, IRepository<T>where T : IFileEntity, new()
+	public class FileRepository<T> : Repository<T>, IFileRepository<T>, IRepository<T> where T : IFileEntity, new()
 	{
 		public async Task<List<T>> FindByFileIdsAsync(List<int> ids)
 		{
-			IEnumerable<IEnumerable<int>> enumerable = ids.Split(IdChunk.Size);
 			List<T> list = new List<T>();
-			foreach (IEnumerable<int> item in enumerable)
+			foreach (IEnumerable<int> item in ids.Split(IdChunk.Size))
 			{
 				list.AddRange((await base.Connection.QueryAsync<T>(string.Format("select * from [{0}] where [{1}] in ({2})", "RenmemexDataFileHistory", "FileId", string.Join(", ", item.Select(x => x.ToString()).ToArray())))).ToList());
 			}

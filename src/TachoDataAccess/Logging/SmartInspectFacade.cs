@@ -32,8 +32,7 @@ namespace TachoDataAccess.Logging
                 else
                 {
                     SiAuto.Main.LogError("Error: {0}", Assembly.GetExecutingAssembly().Location);
-                    var configFilePathName = Path.Combine(Path.GetDirectoryName(string.IsNullOrEmpty(executingLocation) ? Assembly.GetExecutingAssembly().Location : executingLocation), Settings.Default.LogConfigurationFile);
-                    ConfigFilePathName = configFilePathName;
+                    ConfigFilePathName = Path.Combine(Path.GetDirectoryName(string.IsNullOrEmpty(executingLocation) ? Assembly.GetExecutingAssembly().Location : executingLocation), Settings.Default.LogConfigurationFile);
                 }
             }
             catch (Exception ex)

@@ -122,10 +122,10 @@ namespace TachoDataAccess.ViewModel
         }
 
         public GalaSoft.MvvmLight.Command.RelayCommand LoadWindowCommand { get; private set; }
-        private async System.Threading.Tasks.Task LoadWindow()
+        private async Task LoadWindow()
         {
             IsBusy = true;
-            await System.Threading.Tasks.Task.Factory.StartNew(() => setUserSession()).Unwrap();
+            await Task.Factory.StartNew(() => setUserSession()).Unwrap();
             IsPasswordPreset = !string.IsNullOrEmpty(UserSession.Password) && UserSession.RememberMe;
             Password = null;
             IsBusy = false;
@@ -133,7 +133,7 @@ namespace TachoDataAccess.ViewModel
         }
 
         public GalaSoft.MvvmLight.Command.RelayCommand LoginCommand { get; private set; }
-        private async System.Threading.Tasks.Task Login()
+        private async Task Login()
         {
             IsAuthError = false;
             IsBusy = true;
@@ -145,10 +145,9 @@ namespace TachoDataAccess.ViewModel
                 Password = null;
             }
 
-            await System.Threading.Tasks.Task.Factory.StartNew(async () =>
+            await Task.Factory.StartNew(async () =>
                 {
-                    List<RenmemexDataFile> apFiles = await _service.GetFilesByDatesAsync(DateTime.UtcNow, null);
-                    res = apFiles;
+                    res = await _service.GetFilesByDatesAsync(DateTime.UtcNow, null);
                     if (res != null)
                     {
                         if (UserSession.RememberMe)
@@ -171,7 +170,7 @@ namespace TachoDataAccess.ViewModel
             IsBusy = false;
         }
 
-        private async System.Threading.Tasks.Task setUserSession()
+        private async Task setUserSession()
         {
             UserSession tmpSession = await _service.GetUserSession();
             if (tmpSession != null)

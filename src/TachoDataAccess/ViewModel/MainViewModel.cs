@@ -281,11 +281,11 @@ namespace TachoDataAccess.ViewModel
         List<RenmemexDataFile> all;
         if (refreshAllFiles)
         {
-          all = (await _service.GetFilesByDatesAsync()) ?? null;       
+          all = await _service.GetFilesByDatesAsync();
         }
         else
         {
-          all = Files.ToList() ?? null;
+          all = Files.ToList();
         }
 
         if (all != null)
